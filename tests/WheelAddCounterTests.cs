@@ -36,7 +36,8 @@ public class WheelAddCounterTests
 		button.interactable = false;
 		counter.SendMessage ("Update");
 		Assert.Equal (0, InitScript.WheelUsed);
-		Assert.True (button.interactable);		counter.SendMessage ("OnApplicationPause", true);
+		Assert.True (button.interactable);
+		counter.SendMessage ("OnApplicationPause", true);
 		Assert.Empty (NotificationManager.Scheduled);
 	}
 
