@@ -109,9 +109,9 @@ namespace Ricimi
 										text.enabled = true;
 
 										if (hours > 0) {
-												text.text = string.Empty + string.Format ("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
+												text.text = string.Format ("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
 										} else {
-												text.text = string.Empty + string.Format ("{0:00}:{1:00}", minutes, seconds);
+												text.text = string.Format ("{0:00}:{1:00}", minutes, seconds);
 										}
 								} else {
 										text.text = "Ready";
